@@ -92,7 +92,7 @@ public class AndroidManager : MonoBehaviour {
 		}
 	}
 	
-	void OnGui(){
+	void OnGUI(){
 		GUI.Label(new Rect(0,0,20,20), characterChecker.ToString());
 	}
 }

@@ -1,6 +1,10 @@
 [System.Serializable()]
 public partial class clicked : UnityEngine.MonoBehaviour
 {
+	public UnityEngine.GUITexture ui;
+	public UnityEngine.Texture a;
+	public UnityEngine.Texture released;
+
 	public clicked()
 	{
 	}
