@@ -40,4 +40,72 @@ static class Play
 		Engine.Up();
 		Engine.Wait(0.3f);
 	}
+
+	/// <summary>
+	/// From the title through the stage picker into a level of a world (0 to 2), past its
+	/// explanation; the level is unlocked first.
+	/// </summary>
+	public static void Level(int world, int level, bool crowded = false)
+	{
+		var picker = Get<stage>("STAGE");
+		Tap(Get<starting>("STARTING").play);
+		for (var i = 0; i < world; i++)
+			Tap(picker.buttonRight);
+		if (datapipe.stages[world, level - 1] == -1)
+			datapipe.stages[world, level - 1] = 0;
+		var icon = picker.stageicon[level - 1].pixelInset;
+		Engine.Down(icon.x + 1, icon.y + 1);
+		Engine.Up();
+		while (!Get<game>("GAME").buttonmenu.active)
+			Engine.Frame();
+		if (crowded)
+			Crowd();
+		Engine.Wait(1.6f);
+	}
+
+	/// <summary>
+	/// Crowds the enemies of a level just built into the 2x2 cells at the grid's middle.
+	/// </summary>
+	static void Crowd()
+	{
+		var before = (int[,])datapipe.enermymap.Clone();
+		for (var x = 0; x < 5; x++)
+			for (var y = 0; y < 5; y++)
+				datapipe.enermymap[x, y] = x < 2 || y < 2 || x > 3 || y > 3 ? -1 : 0;
+		Engine.Frame();
+		for (var x = 0; x < 5; x++)
+			for (var y = 0; y < 5; y++)
+				if (x < 2 || y < 2 || x > 3 || y > 3)
+					datapipe.enermymap[x, y] = before[x, y];
+	}
+
+	public static float Hp(GameObject enemy)
+	{
+		var script = (Component)enemy.GetComponent<enemy>() ?? enemy.GetComponent<enemyinc>();
+		return (float)script.GetType().GetField("hp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(script);
+	}
+
+	/// <summary>
+	/// A shot of that power passing the middle of a picture for one frame, then the time its hit
+	/// takes to land; returns the screen of the frame it passed.
+	/// </summary>
+	public static string Hit(GUITexture target, int power)
+	{
+		datapipe.totalBullet--;
+		datapipe.rurudamaged = new bool[4];
+		datapipe.power = power;
+		datapipe.bpx = target.pixelInset.x + target.pixelInset.width / 2;
+		datapipe.bpy = target.pixelInset.y + target.pixelInset.height / 2;
+		datapipe.bulletunable = datapipe.arround = true;
+		Engine.Frame();
+		datapipe.bulletunable = datapipe.arround = false;
+		var screen = Engine.Show();
+		Engine.Wait(1.4f);
+		return screen;
+	}
+
+	public static GameObject Enemy(int type)
+	{
+		return GameObject.FindWithTag("ENEMY" + type);
+	}
 }

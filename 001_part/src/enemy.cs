@@ -330,7 +330,7 @@ public class enemy : MonoBehaviour {
 				datapipe.rurudamaged[enermyType - 1] = true;
 				hp-=25;
 			}
-		}else
+		}else if(state == "ruru")
 		{
 			state = "idle";
 		}

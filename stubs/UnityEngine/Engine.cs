@@ -21,7 +21,9 @@ namespace UnityEngine
 		/// </summary>
 		public static GameObject Prefab(string name)
 		{
-			return new GameObject(name, true);
+			var prefab = new GameObject(name, true);
+			prefab.AddComponent(typeof(Transform));
+			return prefab;
 		}
 
 		public static GameObject Find(string name)
