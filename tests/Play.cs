@@ -86,7 +86,7 @@ static class Play
 	}
 
 	/// <summary>
-	/// A shot of that power passing the middle of a picture for one frame, then the time its hit
+	/// A shot of that power passing the middle of a picture for two frames, then the time its hit
 	/// takes to land; returns the screen of the frame it passed.
 	/// </summary>
 	public static string Hit(GUITexture target, int power)
@@ -94,10 +94,13 @@ static class Play
 		datapipe.totalBullet--;
 		datapipe.rurudamaged = new bool[4];
 		datapipe.power = power;
-		datapipe.bpx = target.pixelInset.x + target.pixelInset.width / 2;
-		datapipe.bpy = target.pixelInset.y + target.pixelInset.height / 2;
-		datapipe.bulletunable = datapipe.arround = true;
-		Engine.Frame();
+		for (var frame = 0; frame < 2; frame++)
+		{
+			datapipe.bpx = target.pixelInset.x + target.pixelInset.width / 2;
+			datapipe.bpy = target.pixelInset.y + target.pixelInset.height / 2;
+			datapipe.bulletunable = datapipe.arround = true;
+			Engine.Frame();
+		}
 		datapipe.bulletunable = datapipe.arround = false;
 		var screen = Engine.Show();
 		Engine.Wait(1.4f);
