@@ -9,7 +9,7 @@ using UnityEngine;
 static class Play
 {
 	/// <summary>
-	/// The start's scene with a save file of the test's own and all options on; past the intro
+	/// The start's scene as a new run has it, with a save file of the test's own; past the intro
 	/// unless intro is asked for.
 	/// </summary>
 	public static void Start(bool intro = false, string saved = null)
@@ -19,6 +19,8 @@ static class Play
 		if (saved != null)
 			File.WriteAllText(Activity.savefile, saved);
 		datapipe.option = new[] {1, 1, 1};
+		datapipe.playery = 0;
+		fallingtree.hitted = false;
 		Program.Build();
 		Engine.Frame();
 		if (!intro)

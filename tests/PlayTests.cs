@@ -101,6 +101,7 @@ public class PlayTests
 	{
 		Play.Start();
 		Play.Level(0, 1);
+		Engine.Wait(1);
 		Engine.Down(600, 400);
 		Engine.Up();
 		var boughs = false;

@@ -121,7 +121,7 @@ namespace UnityEngine
 
 	public class RectOffset
 	{
-		public int left, right, top, bottom;
+		public int right;
 	}
 
 	public class GUIStyle
