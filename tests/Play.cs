@@ -109,6 +109,15 @@ static class Play
 		return screen;
 	}
 
+	/// <summary>
+	/// Drags to pixel x, y and releases there.
+	/// </summary>
+	public static void Throw(float x, float y)
+	{
+		Engine.Down(x, y);
+		Engine.Up();
+	}
+
 	public static GameObject Enemy(int type)
 	{
 		return GameObject.FindWithTag("ENEMY" + type);

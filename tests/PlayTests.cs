@@ -31,8 +31,7 @@ public class PlayTests
 	{
 		Play.Start();
 		Play.Level(0, 1);
-		Engine.Down(400, 300);
-		Engine.Up();
+		Play.Throw(400, 300);
 		Engine.Wait(0.5f);
 		var before = datapipe.powery;
 		Engine.Down(datapipe.bpx, datapipe.bpy + 40);
@@ -46,8 +45,7 @@ public class PlayTests
 		Play.Start();
 		Play.Level(0, 1);
 		datapipe.character = 2;
-		Engine.Down(400, 300);
-		Engine.Up();
+		Play.Throw(400, 300);
 		Engine.Wait(0.5f);
 		Engine.Down(400, 460);
 		Engine.Up();
@@ -102,8 +100,7 @@ public class PlayTests
 		Play.Start();
 		Play.Level(0, 1);
 		Engine.Wait(1);
-		Engine.Down(600, 400);
-		Engine.Up();
+		Play.Throw(600, 400);
 		var boughs = false;
 		for (var frame = 0; frame < 90; frame++)
 		{

@@ -78,8 +78,7 @@ public class RuleTests
 		Play.Start();
 		Play.Level(0, 1);
 		datapipe.totalBullet = 1;
-		Engine.Down(400, 300);
-		Engine.Up();
+		Play.Throw(400, 300);
 		Engine.Wait(1);
 		Assert.Equal(0, datapipe.totalBullet);
 		Assert.False(End.guidialog.active);
@@ -92,8 +91,7 @@ public class RuleTests
 	{
 		Play.Start();
 		Play.Level(0, 1);
-		Engine.Down(60, 120);
-		Engine.Up();
+		Play.Throw(60, 120);
 		Engine.Wait(1);
 		Assert.Equal(20, datapipe.totalBullet);
 		Assert.Null(Engine.Find("bullet(Clone)"));
@@ -208,8 +206,7 @@ public class RuleTests
 		Assert.False(options.audio.isPlaying);
 		Play.Tap(options.buttonBack);
 		Play.Level(0, 1);
-		Engine.Down(400, 300);
-		Engine.Up();
+		Play.Throw(400, 300);
 		Engine.Wait(1);
 		var screen = Engine.Show();
 		Assert.DoesNotContain("music", screen);
