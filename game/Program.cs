@@ -77,6 +77,7 @@ public static class Program
 		given["cbullet"] = Make(Engine.Prefab("cbullet"), null, typeof(chichibullet), typeof(GUITexture));
 		given["bullet"] = Make(Engine.Prefab("bullet"), null, typeof(bullet), typeof(GUITexture));
 		given["background"] = Make(Engine.Prefab("setmodelbackground"), null, typeof(setmodelbackground));
+		// Each enemy type has its own death model, which plays that type's clip (E1Frus ...).
 		for (var k = 1; k <= 4; k++)
 		{
 			given["enemytype"] = given["enermyType"] = k;
