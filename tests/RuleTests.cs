@@ -70,6 +70,18 @@ public class RuleTests
 		Play.Tap(End.buttons[3]);
 		Assert.True(Play.Get<stage>("STAGE").buttonback.active);
 		Assert.False(Play.Get<game>("GAME").player.active);
+		datapipe.stages[0, 4] = 0;
+		Play.Tap(Play.Get<stage>("STAGE").stageicon[4]);
+		Engine.Wait(1.6f);
+		datapipe.totalEnermy = -1;
+		Engine.Wait(0.7f);
+		Play.Tap(End.buttons[1]);
+		Assert.Equal(0, datapipe.nowstage);
+		Assert.Equal(5, datapipe.level);
+		Engine.Wait(1.6f);
+		datapipe.totalEnermy = -1;
+		Engine.Wait(0.7f);
+		Assert.True(End.guistar.active);
 	}
 
 	[Fact]
@@ -174,7 +186,7 @@ public class RuleTests
 		Engine.Wait(1);
 		Assert.Equal(3, Engine.Show().Split('\n').Count(line => line.StartsWith("shown bubble(Clone)")));
 		Play.Hit(target.guiTexture, 5);
-		Assert.Equal(60, Play.Hp(target), 1);
+		Assert.Equal(48, Play.Hp(target), 1);
 	}
 
 	[Fact]

@@ -75,7 +75,11 @@ public class ScreenTests
 		Assert.Equal("titletex2", picker.title.texture.name);
 		Assert.Equal("backgroundtex4", GameObject.FindWithTag("BACKGROUND").renderer.material.mainTexture.name);
 		Assert.Equal("lockedtex", picker.stageicon[0].texture.name);
+		Play.Tap(picker.buttonback);
+		Play.Tap(Play.Get<starting>("STARTING").play);
 		Play.Tap(picker.buttonRight);
+		Assert.Equal("titletex1", picker.title.texture.name);
+		Play.Tap(picker.buttonLeft);
 		Assert.Equal(0, datapipe.nowstage);
 		Play.Tap(picker.stageicon[0]);
 		Assert.False(picker.buttonback.active);
@@ -162,7 +166,9 @@ public class ScreenTests
 		Play.Start(saved: "3,2,1,0,-1,1,-1,-1,-1,-1,-1,-1,-1,-1,-1,");
 		Assert.Equal(2, datapipe.stages[0, 1]);
 		Assert.Equal(1, datapipe.stages[1, 0]);
+		Assert.False(Play.Get<stage>("STAGE").stagestar[0].active);
 		Play.Tap(Play.Get<starting>("STARTING").play);
+		Assert.True(Play.Get<stage>("STAGE").stagestar[2].active);
 		Assert.Equal("grades1", Play.Get<stage>("STAGE").stagestar[2].texture.name);
 		Assert.Equal("unlockedtex", Play.Get<stage>("STAGE").stageicon[3].texture.name);
 		Play.Tap(Play.Get<stage>("STAGE").buttonback);

@@ -22,7 +22,7 @@ public class _stageicon : MonoBehaviour {
 	/// </summary>
 	public void Unlocked(int starnum){
 		icon.texture = unlockedtex;
-		star.active = true;
+		star.active = icon.active;
 		star.texture = grades[starnum];
 	}
 	

@@ -83,6 +83,13 @@ public class dialog : MonoBehaviour {
 					GameObject.FindWithTag("STAGE").SendMessage("Activation");
 				}else if(buttonInf == buttons[1].name) {
 					audio.Stop();
+					// A first win of a world's level 5 has already moved on to level 0 of the next
+					// world, so Replay goes back to the level just won.
+					if(datapipe.level == 0)
+					{
+						datapipe.nowstage--;
+						datapipe.level = 5;
+					}
 					DataPipeReset ();
 					DeActivation();
 					if(datapipe.option[1] == 1)

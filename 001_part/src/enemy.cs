@@ -316,6 +316,7 @@ public class enemy : MonoBehaviour {
 				if(bubblehp <=0 && bubblenumber != -1) {
 					datapipe.bubblemap[bubblenumber,2] = 3;
 					bubblenumber = -1;
+					bubblehp = -1f;
 				}
 			}
 		}

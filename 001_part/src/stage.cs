@@ -186,6 +186,7 @@ public class stage : MonoBehaviour {
 
 	void Activation(){
 		if(datapipe.option[0] == 1){GameObject.FindWithTag("SOUND0").SendMessage("Play");}
+		backtexind = datapipe.nowstage;
 		title.texture = titletex [datapipe.nowstage];
 		GameObject.FindWithTag("BACKGROUND").SendMessage("SetBackground",  2 + datapipe.nowstage);
 		buttonLeft.active = true;
