@@ -55,6 +55,26 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void EachSplitJellysHitShowsItsOwnHitAndFreesItsSlot()
+	{
+		Play.Start();
+		Play.Level(0, 1);
+		datapipe.character = 2;
+		var one = Play.Enemy(1).guiTexture.pixelInset;
+		var two = Play.Enemy(2).guiTexture.pixelInset;
+		float[,] splits = {{one.x + 1, one.y + 1, 0}, {two.x + 1, two.y + 1, 0}, {-1, -1, -1}};
+		datapipe.cbp = splits;
+		datapipe.bpx = datapipe.bpy = -100;
+		datapipe.bulletunable = true;
+		Engine.Frame();
+		datapipe.bulletunable = false;
+		Engine.Frame();
+		Assert.Equal(2, Engine.Show().Split('\n').Count(line => line.StartsWith("shown hittedanima(Clone)")));
+		Engine.Wait(1);
+		Assert.Equal(new float[] {-1, -1, -1}, new[] {datapipe.cbp[0, 2], datapipe.cbp[1, 2], datapipe.cbp[2, 2]});
+	}
+
+	[Fact]
 	public void HitsDamageByPowerAndTheLookFollowsTheHpLeft()
 	{
 		Play.Start();

@@ -82,6 +82,9 @@ public class RuleTests
 		datapipe.totalEnermy = -1;
 		Engine.Wait(0.7f);
 		Assert.True(End.guistar.active);
+		Play.Tap(End.buttons[2]);
+		Assert.Equal(3, datapipe.stages[0, 0]);
+		Assert.True(Play.Get<stage>("STAGE").buttonback.active);
 	}
 
 	[Fact]
@@ -202,6 +205,13 @@ public class RuleTests
 		Assert.Equal("mosstex0", moss.guiTexture.texture.name);
 		Play.Hit(moss.guiTexture, 5);
 		Assert.Equal(3, Engine.Show().Split('\n').Count(line => line.StartsWith("shown moss(Clone)")));
+		var next = Engine.Find("moss(Clone)").guiTexture;
+		datapipe.character = 2;
+		float[,] splits = {{-100, -100, 2}, {next.pixelInset.x + 1, next.pixelInset.y + 1, 0}, {-100, -100, 0}};
+		datapipe.cbp = splits;
+		Engine.Frame();
+		Assert.Equal(2, datapipe.cbp[1, 2]);
+		Assert.Equal(2, datapipe.mossmap.Count(hp => hp == 3));
 	}
 
 	[Fact]

@@ -135,7 +135,7 @@ public class datapipe : MonoBehaviour {
 				}
 			}
 		} else if (nowstage == 2){ //resetting moss
-			for(int i=0; i<BUBBLE_NUM; i++){
+			for(int i=0; i<MOSS_LIMIT; i++){
 				mossmap[i] = 0;
 			}
 		}

@@ -112,10 +112,10 @@ public class dialog : MonoBehaviour {
 						GameObject.FindWithTag("GAME").SendMessage("Activation");
 					}else
 					{
-						// Only stages 0 and 1 get their level-1 slot zeroed here.
-						if(datapipe.nowstage < 2)
+						// Stages 0 and 1 open the next stage's level 1 if it is still locked.
+						if(datapipe.nowstage < 2 && datapipe.stages[datapipe.nowstage+1,0] == -1)
 						{
-							datapipe.stages[datapipe.nowstage,0] = 0;
+							datapipe.stages[datapipe.nowstage+1,0] = 0;
 						}
 						datapipe.level = 1;
 						DataPipeReset ();

@@ -23,9 +23,9 @@ public class hittedanima : MonoBehaviour {
     bpindex = -1;
     px = datapipe.bpx;
     py = datapipe.bpy;
-    // For character 2, takes the last pending hit point (flag 1), marks it taken with 0 and
+    // For character 2, takes the first pending hit point (flag 1), marks it taken with 0 and
     // remembers the slot so it can be freed later.
-    for (int i=0; i<3 && datapipe.character == 2; i++) {
+    for (int i=0; i<3 && datapipe.character == 2 && bpindex == -1; i++) {
       if (datapipe.cbp[i,2] == 1) {
         px = datapipe.cbp[i,0];
         py = datapipe.cbp[i,1];

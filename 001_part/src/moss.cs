@@ -82,8 +82,8 @@ public class moss : MonoBehaviour
         }
 
         // Character 2 has three extra projectiles in datapipe.cbp as x, y, state; state 2 marks
-        // one already used and ends the loop.
-        for (int i = 0; i < 3 && datapipe.character == 2 && datapipe.cbp[i, 2] != 2; i++)
+        // one already used, which is skipped.
+        for (int i = 0; i < 3 && datapipe.character == 2; i++)
         {
             // This hit box is 8% by 10% of the screen, smaller than the 9% by 13% inset set in
             // Start.
