@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,8 @@ public class PlayTests
 		Engine.Wait(0.2f);
 		Assert.True(jelly.pixelInset.x > x);
 		Assert.Contains("drawn label \"19\"", Engine.Show());
+		Engine.Wait(3);
+		Assert.Single(Regex.Matches(Engine.Show(), "fallsound"));
 	}
 
 	[Fact]
@@ -92,6 +95,7 @@ public class PlayTests
 		Engine.Wait(1.2f);
 		Assert.Null(Engine.Find("enermy01(Clone)"));
 		Assert.Equal(2, datapipe.totalEnermy);
+		Assert.Single(Regex.Matches(Engine.Show(), "explode"));
 	}
 
 	[Fact]

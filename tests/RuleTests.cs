@@ -159,6 +159,9 @@ public class RuleTests
 		Assert.Equal(2, Engine.Show().Split('\n').Count(line => line.StartsWith("shown enemy03prime(Clone)")));
 		Assert.True(Play.Hp(Play.Enemy(1)) < 0);
 		Assert.Equal(100, Play.Hp(Play.Enemy(2)));
+		Play.Hit(Engine.Find("enemy03prime(Clone)").guiTexture, 8);
+		Assert.NotNull(Engine.Find("enemy03prime(Clone)"));
+		Assert.Equal(5, datapipe.enermymap[datapipe.incmap[0], datapipe.incmap[1]]);
 	}
 
 	[Fact]

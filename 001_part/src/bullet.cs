@@ -31,6 +31,7 @@ public class bullet : MonoBehaviour {
 	private float treeX;
 	private float treeY;
 	private bool sendExtra; //extrabullet reduce
+	private bool fallen; //fall sound played
 	
 	
 	// Use this for initialization
@@ -65,6 +66,7 @@ public class bullet : MonoBehaviour {
 			beforehitted[i] = false;
 		}
 		sendExtra = false;
+		fallen = false;
 	}
 	
 	// Update is called once per frame
@@ -167,7 +169,9 @@ public class bullet : MonoBehaviour {
 			guiTexture.pixelInset = new Rect(datapipe.bpx-(sw*(2.5f)/100), datapipe.bpy-(sh*4f/100), sw*6f/100, sh*8f/100);
 		}
 		
-		if(py<0.005f*sh && datapipe.option[1]==1){
+		// py is a percent, so 0.5 is the line at 0.005*sh pixels; the fall sound plays once.
+		if(py<0.5f && !fallen && datapipe.option[1]==1){
+			fallen = true;
 			audio.PlayOneShot(fallsound);
 		}
 		

@@ -51,6 +51,7 @@ public class enemy : MonoBehaviour {
 	private bool sendExtra;
 	private int ruruturn; 
 	private float frametime;
+	private bool exploded;
 	
 	// Use this for initialization
 	void Start () {
@@ -342,8 +343,9 @@ public class enemy : MonoBehaviour {
 			state = "fall";
 			if(!datapipe.stop)
 			{
-				if(datapipe.option[1] == 1)
+				if(datapipe.option[1] == 1 && !exploded)
 				{
+					exploded = true;
 					audio.PlayOneShot(explode);
 				}
 				if(datapipe.option[2]==1)

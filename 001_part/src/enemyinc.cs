@@ -195,10 +195,12 @@ public class enemyinc : MonoBehaviour {
 				}
 			}
 			// Death is checked only while a hit is still playing out, so hp can drop below zero
-			// only at that moment.
+			// only at that moment. The shared cell is freed once the other half is gone too.
 			if(hp < 0)
 			{
-				datapipe.enermymap[randomX,randomY] = 0;
+				datapipe.incmap[2+incnum] = 0;
+				if(datapipe.incmap[3-incnum] == 0)
+					datapipe.enermymap[randomX,randomY] = 0;
 				
 				
 				if(!sendExtra){
