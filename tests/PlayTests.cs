@@ -55,6 +55,15 @@ public class PlayTests
 		Assert.Null(Engine.Find("bullet(Clone)"));
 		Assert.Equal(3, Enumerable.Range(0, 3).Count(i => datapipe.cbp[i, 2] == 0));
 		Assert.Contains("shown cbullet(Clone)", Engine.Show());
+		Engine.Wait(3);
+		Play.Throw(450, 400);
+		Engine.Wait(1.1f);
+		Play.Throw(100, 460);
+		Engine.Wait(5);
+		Assert.Equal(0, game.bulletCount);
+		Play.Throw(400, 300);
+		Engine.Wait(0.5f);
+		Assert.Equal(17, datapipe.totalBullet);
 	}
 
 	[Fact]

@@ -69,14 +69,14 @@ public class chichibullet : MonoBehaviour {
 			guiTexture.pixelInset = new Rect(datapipe.cbp[cbnumber,0]-(sw*(2.5f)/100), datapipe.cbp[cbnumber,1]-(sh*4f/100), sw*6f/100, sh*8f/100);
 		}
 		
-		if(datapipe.cbp[cbnumber,0]>sw || datapipe.cbp[cbnumber,1]<1){
+		// A hit's animation frees the row (-1) when it ends, and that bullet is gone too.
+		if(datapipe.cbp[cbnumber,0]>sw || datapipe.cbp[cbnumber,1]<1 || datapipe.cbp[cbnumber,2]==-1){
 			if(!sendExtra){
 				sendExtra = true;
 				game.bulletCount--;
 			}
 			datapipe.cbp[cbnumber,2] = -1;
 			Destroy(gameObject);
-			datapipe.bulletunable = false;
 		}
 		
 		// The shot ends only once all three split bullets are gone.
