@@ -87,6 +87,7 @@ public class enemy : MonoBehaviour {
 			bubblehp = 2f;
 		}else{
 			bubblehp = -1f;
+			bubblenumber = -1;
 		}
 		
 		// The frame time falls between 0.2 and 0.5 s, so the enemies animate out of step.
@@ -382,7 +383,7 @@ public class enemy : MonoBehaviour {
 						{
 							int a = randomX+positionmap[i];
 							int b = randomY+positionmap[i+1];
-							if(a>=0&&a<5&&b>=0&&b<5&&(datapipe.enermymap[a,b] >0&&datapipe.enermymap[b,b] <=5))
+							if(a>=0&&a<5&&b>=0&&b<5&&(datapipe.enermymap[a,b] >0&&datapipe.enermymap[a,b] <=5))
 							{
 								GameObject.FindWithTag("ENEMY"+datapipe.enermymap[a,b]).SendMessage("Explosion");
 							}

@@ -288,9 +288,8 @@ public class game : MonoBehaviour
       }
 	  postimeflow = 0;
 
-      // This test differs from the release and draw tests (ob > diameter, 0 < deg < 180), so a
-      // drag can stay loaded yet fail to throw.
-      if (diameter > ob && (deg <= 0 || deg > 180)) {
+      // The same test as on release: inside the dead circle or outside 0 < deg < 180 unloads.
+      if (diameter > ob || deg <= 0 || deg >= 180) {
           power = 3;
           loaded = false;
 		  audio.Stop();

@@ -136,27 +136,24 @@ public class stage : MonoBehaviour {
 				// game starts.
 				datapipe.setLevel(1);
 				GameObject.FindWithTag("SOUND0").SendMessage("Stop");
-				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 			}else if(buttonInf == stageicon[1].name) {
 				datapipe.setLevel(2);
 				GameObject.FindWithTag("SOUND0").SendMessage("Stop");
-				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 			}else if(buttonInf == stageicon[2].name) {
 				datapipe.setLevel(3);
 				GameObject.FindWithTag("SOUND0").SendMessage("Stop");
-				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 			}else if(buttonInf == stageicon[3].name) {
 				datapipe.setLevel(4);
 				GameObject.FindWithTag("SOUND0").SendMessage("Stop");
-				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 			}else if(buttonInf == stageicon[4].name) {
 				datapipe.setLevel(5);
 				GameObject.FindWithTag("SOUND0").SendMessage("Stop");
-				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 			}
 			// Relies on every stage icon having "stage" in its name and no other button having it.
 			if(buttonInf.Contains("stage")) {
 				DeActivation();
+				// The click plays after DeActivation, whose audio.Stop would cut it off.
+				if(datapipe.option[1] == 1){audio.PlayOneShot(buttonclick);}
 				GameObject.FindWithTag("GAME").SendMessage("Activation");
 			}
 			buttonInf = string.Empty;
