@@ -77,14 +77,11 @@ public class bullet : MonoBehaviour {
 			xPower = datapipe.powerx;
 			yPower = datapipe.powery;
 			
-			float resistanceX; //ペットボトルの落下速さ
-			resistanceX = 0;
+			datapipe.bpx = sw*(px + xPower)/100;
+			datapipe.bpy = sh*(py + yPower)/100;
+			guiTexture.pixelInset = new Rect(datapipe.bpx-(sw*(2.5f)/100), datapipe.bpy-(sh*4f/100), sw*6f/100, sh*8f/100);
 			
-			datapipe.bpx = sw*(px + xPower - resistanceX)/100;
-			datapipe.bpy = sh*(py + yPower + 0)/100;
-			guiTexture.pixelInset = new Rect(datapipe.bpx-(sw*(2.5f+resistanceX)/100), datapipe.bpy-(sh*4f/100), sw*6f/100, sh*8f/100);
-			
-			px += xPower - resistanceX;
+			px += xPower;
 			py += yPower;
 			
 			datapipe.powery -= 0.015f;
@@ -163,8 +160,8 @@ public class bullet : MonoBehaviour {
 			py -= fallingtimeflow*fallingtimeflow;
 			fallingtimeflow += UnityEngine.Time.deltaTime;
 			
-			datapipe.bpx = sw * (px + 0)/100;
-			datapipe.bpy = sh * (py + 0)/100;
+			datapipe.bpx = sw * px/100;
+			datapipe.bpy = sh * py/100;
 			
 			guiTexture.pixelInset = new Rect(datapipe.bpx-(sw*(2.5f)/100), datapipe.bpy-(sh*4f/100), sw*6f/100, sh*8f/100);
 		}

@@ -60,16 +60,16 @@ public class cut : MonoBehaviour {
 		switch(index) {
 		case 0:
 			// For example, at timeflow 1 the panel sits at -sw/2; at 2 it is fully on screen.
-			scene01.pixelInset = new Rect(-1*sw+((float)sw)/2*timeflow,0,sw*100/100,sh*100/100);
+			scene01.pixelInset = new Rect(-1*sw+sw/2*timeflow,0,sw*100/100,sh*100/100);
 			break;
 		case 1:
-			scene02.pixelInset = new Rect(sw-((float)sw)/2*timeflow,0,sw*100/100,sh*100/100);
+			scene02.pixelInset = new Rect(sw-sw/2*timeflow,0,sw*100/100,sh*100/100);
 			break;
 		case 2:
-			scene03.pixelInset = new Rect(-1*sw+((float)sw)/2*timeflow,0,sw*100/100,sh*100/100);
+			scene03.pixelInset = new Rect(-1*sw+sw/2*timeflow,0,sw*100/100,sh*100/100);
 			break;
 		case 3:
-			scene04.pixelInset = new Rect(sw-((float)sw)/2*timeflow,0,sw*100/100,sh*100/100);
+			scene04.pixelInset = new Rect(sw-sw/2*timeflow,0,sw*100/100,sh*100/100);
 			break;
 		// Which button is active shows where the cutscene was opened from: Normal sets the skip
 		// button, Option sets the back button.

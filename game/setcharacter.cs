@@ -44,30 +44,19 @@ public class setcharacter : MonoBehaviour {
 	void Start () {
 		// Rects are percentages of the screen, with y measured from the bottom; 100-50-24 puts the
 		// icon's top edge 50% down, e.g. at 1000px high y = 260.
-		Rect ra01 = new Rect (sw * 9 / 100, sh * (100- 50-24)/100, sw * 12 / 100, sh * 18/100);
-		chichi.pixelInset = ra01;
-		Rect ra02 = new Rect (sw*9/100,	sh*(100-25-24)/100,	sw*12/100, sh*18/100);
-		moppy.pixelInset = ra02;
-		Rect ra03 = new Rect (sw * 67 / 100, sh * (100 - 25 - 24) / 100, sw * 12 / 100, sh * 18 / 100);
-		perry.pixelInset = ra03;
-		Rect ra04 = new Rect (sw * 68 / 100, sh * (100 - 50 - 24) / 100, sw * 12 / 100, sh * 18 / 100);
-		ruru.pixelInset = ra04;
+		chichi.pixelInset = new Rect (sw * 9 / 100, sh * (100- 50-24)/100, sw * 12 / 100, sh * 18/100);
+		moppy.pixelInset = new Rect (sw*9/100,	sh*(100-25-24)/100,	sw*12/100, sh*18/100);
+		perry.pixelInset = new Rect (sw * 67 / 100, sh * (100 - 25 - 24) / 100, sw * 12 / 100, sh * 18 / 100);
+		ruru.pixelInset = new Rect (sw * 68 / 100, sh * (100 - 50 - 24) / 100, sw * 12 / 100, sh * 18 / 100);
 		// Each area is a larger hit box around its icon, so tapping anywhere on the panel selects
 		// that character.
-		Rect ra05 = new Rect (sw*9/100,	sh*(100-50.5f-23.5f)/100, sw*25/100, sh*23.5f/100);
-		chichiarea.pixelInset = ra05;
-		Rect ra06 = new Rect (sw * 9 / 100, sh * (100 - 25.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
-		moppyarea.pixelInset = ra06;
-		Rect ra07 = new Rect (sw * 67 / 100, sh * (100 - 25.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
-		perryarea.pixelInset = ra07;
-		Rect ra08 = new Rect (sw * 67 / 100, sh * (100 - 50.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
-		ruruarea.pixelInset = ra08;
-		Rect ra11 = new Rect (sw * 88 / 100, sh * (100 - 12 - 11.5f) / 100, sw * 8 / 100, sh * 12 / 100);
-		buttonBack.pixelInset = ra11;
-		Rect ra12 = new Rect (sw * 34 / 100, sh * (100 - 10 - 60) / 100, sw * 5.5f / 100, sh * 10 / 100);
-		semibuttonleft.pixelInset = ra12;
-		Rect ra13 = new Rect (sw * 61 / 100, sh * (100 - 10 - 60) / 100, sw * 5.5f / 100, sh * 10 / 100);
-		semibuttonright.pixelInset = ra13;
+		chichiarea.pixelInset = new Rect (sw*9/100,	sh*(100-50.5f-23.5f)/100, sw*25/100, sh*23.5f/100);
+		moppyarea.pixelInset = new Rect (sw * 9 / 100, sh * (100 - 25.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
+		perryarea.pixelInset = new Rect (sw * 67 / 100, sh * (100 - 25.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
+		ruruarea.pixelInset = new Rect (sw * 67 / 100, sh * (100 - 50.5f - 23.5f) / 100, sw * 25 / 100, sh * 23.5f / 100);
+		buttonBack.pixelInset = new Rect (sw * 88 / 100, sh * (100 - 12 - 11.5f) / 100, sw * 8 / 100, sh * 12 / 100);
+		semibuttonleft.pixelInset = new Rect (sw * 34 / 100, sh * (100 - 10 - 60) / 100, sw * 5.5f / 100, sh * 10 / 100);
+		semibuttonright.pixelInset = new Rect (sw * 61 / 100, sh * (100 - 10 - 60) / 100, sw * 5.5f / 100, sh * 10 / 100);
 		jellyexplain.pixelInset = new Rect (sw*0/100,	sh*0/100,	sw*100/100,	sh*100/100);
 		guiactive = false;
 		pressed = false;

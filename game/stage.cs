@@ -30,34 +30,20 @@ public class stage : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Percent-of-screen layout; stars sit 2% below their icons with half the height.
-		Rect ra = new Rect (sw * 10 / 100, sh * 78 / 100, sw * 5.5f / 100, sh * 10 / 100);
-		buttonLeft.pixelInset = ra;
-		Rect ra3 = new Rect (sw * 84.5f / 100, sh * 78 / 100, sw * 5.5f / 100, sh * 10 / 100);
-		buttonRight.pixelInset = ra3;
-		Rect ra2 = new Rect (sw * 1 / 100, sh * 89 / 100, sw * 8 / 100, sh * 10 / 100);
-		buttonback.pixelInset = ra2;
-		Rect ra4 = new Rect (sw * 5 / 100, sh * 25 / 100, sw * 12 / 100, sh * 20 / 100);
-		stageicon [0].pixelInset = ra4;
-		Rect ra5 = new Rect (sw * 23 / 100, sh * 35 / 100, sw * 12 / 100, sh * 20 / 100);
-		stageicon [1].pixelInset = ra5;
-		Rect ra6 = new Rect (sw * 44 / 100, sh * 40 / 100, sw * 12 / 100, sh * 20 / 100);
-		stageicon [2].pixelInset = ra6;
-		Rect ra7 = new Rect (sw * 65 / 100, sh * 35 / 100, sw * 12 / 100, sh * 20 / 100);
-		stageicon [3].pixelInset = ra7;
-		Rect ra8 = new Rect (sw * 83 / 100, sh * 25 / 100, sw * 12 / 100, sh * 20 / 100);
-		stageicon [4].pixelInset = ra8;
-		Rect ra14 = new Rect (sw * 5 / 100, sh * 23 / 100, sw * 12 / 100, sh * 10 / 100);
-		stagestar [0].pixelInset = ra14;
-		Rect ra15 = new Rect (sw * 23 / 100, sh * 33 / 100, sw * 12 / 100, sh * 10 / 100);
-		stagestar [1].pixelInset = ra15;
-		Rect ra16 = new Rect (sw * 44 / 100, sh * 38 / 100, sw * 12 / 100, sh * 10 / 100);
-		stagestar [2].pixelInset = ra16;
-		Rect ra17 = new Rect (sw * 65 / 100, sh * 33 / 100, sw * 12 / 100, sh * 10 / 100);
-		stagestar [3].pixelInset = ra17;
-		Rect ra18 = new Rect (sw * 83 / 100, sh * 23 / 100, sw * 12 / 100, sh * 10 / 100);
-		stagestar [4].pixelInset = ra18;
-		Rect ra9 = new Rect (sw * 23 / 100, sh * 70 / 100, sw * 54 / 100, sh * 20 / 100);
-		title.pixelInset = ra9;
+		buttonLeft.pixelInset = new Rect (sw * 10 / 100, sh * 78 / 100, sw * 5.5f / 100, sh * 10 / 100);
+		buttonRight.pixelInset = new Rect (sw * 84.5f / 100, sh * 78 / 100, sw * 5.5f / 100, sh * 10 / 100);
+		buttonback.pixelInset = new Rect (sw * 1 / 100, sh * 89 / 100, sw * 8 / 100, sh * 10 / 100);
+		stageicon [0].pixelInset = new Rect (sw * 5 / 100, sh * 25 / 100, sw * 12 / 100, sh * 20 / 100);
+		stageicon [1].pixelInset = new Rect (sw * 23 / 100, sh * 35 / 100, sw * 12 / 100, sh * 20 / 100);
+		stageicon [2].pixelInset = new Rect (sw * 44 / 100, sh * 40 / 100, sw * 12 / 100, sh * 20 / 100);
+		stageicon [3].pixelInset = new Rect (sw * 65 / 100, sh * 35 / 100, sw * 12 / 100, sh * 20 / 100);
+		stageicon [4].pixelInset = new Rect (sw * 83 / 100, sh * 25 / 100, sw * 12 / 100, sh * 20 / 100);
+		stagestar [0].pixelInset = new Rect (sw * 5 / 100, sh * 23 / 100, sw * 12 / 100, sh * 10 / 100);
+		stagestar [1].pixelInset = new Rect (sw * 23 / 100, sh * 33 / 100, sw * 12 / 100, sh * 10 / 100);
+		stagestar [2].pixelInset = new Rect (sw * 44 / 100, sh * 38 / 100, sw * 12 / 100, sh * 10 / 100);
+		stagestar [3].pixelInset = new Rect (sw * 65 / 100, sh * 33 / 100, sw * 12 / 100, sh * 10 / 100);
+		stagestar [4].pixelInset = new Rect (sw * 83 / 100, sh * 23 / 100, sw * 12 / 100, sh * 10 / 100);
+		title.pixelInset = new Rect (sw * 23 / 100, sh * 70 / 100, sw * 54 / 100, sh * 20 / 100);
 		// Hidden at start; the title screen's Play shows it.
 		DeActivation ();
 		backtexind = 0;

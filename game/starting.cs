@@ -20,16 +20,11 @@ public class starting : MonoBehaviour {
 
 	//初期化
 	void Start () {
-		Rect ra4 = new Rect (sw * 74 / 100, sh * 22 / 100, sw * 25 / 100, sh * 14 / 100);
-		option.pixelInset = ra4;
-		Rect ra3 = new Rect (sw * 74 / 100, sh * (100 - 26 - 37) / 100, sw * 25 / 100, sh * 19 / 100);
-		play.pixelInset = ra3;
-		Rect ra6 = new Rect (sw * 74 / 100, sh * 7 / 100, sw * 25 / 100, sh * 14 / 100);
-		setcharacter.pixelInset = ra6;
-		Rect ra = new Rect (sw * 5 / 100, sh * 50 / 100, sw * 50 / 100, sh * 40 / 100);
-		title.pixelInset = ra;
-		Rect ra2 = new Rect (sw * 1 / 100, sh * 89 / 100, sw * 8 / 100, sh * 10 / 100);
-		buttonLeft.pixelInset = ra2;
+		option.pixelInset = new Rect (sw * 74 / 100, sh * 22 / 100, sw * 25 / 100, sh * 14 / 100);
+		play.pixelInset = new Rect (sw * 74 / 100, sh * (100 - 26 - 37) / 100, sw * 25 / 100, sh * 19 / 100);
+		setcharacter.pixelInset = new Rect (sw * 74 / 100, sh * 7 / 100, sw * 25 / 100, sh * 14 / 100);
+		title.pixelInset = new Rect (sw * 5 / 100, sh * 50 / 100, sw * 50 / 100, sh * 40 / 100);
+		buttonLeft.pixelInset = new Rect (sw * 1 / 100, sh * 89 / 100, sw * 8 / 100, sh * 10 / 100);
 		buttonInf = string.Empty;
 		buttontimeflow = 0f;
 		buttondelay = false;
@@ -113,10 +108,9 @@ public class starting : MonoBehaviour {
 		option.active = true;
 		setcharacter.active = true;
 		buttonLeft.active = true;
-		int n = 0;
 		// Background index 0 is the title screen, which also turns on the animated map frames in
 		// totalbackground.
-		GameObject.FindWithTag("BACKGROUND").SendMessage("SetBackground",  n);
+		GameObject.FindWithTag("BACKGROUND").SendMessage("SetBackground",  0);
 	}
 
 

@@ -24,8 +24,7 @@ public class ui2D : MonoBehaviour {
 	/// 800px gives 400px.
 	/// </summary>
 	public static void setInset(GUITexture ob, float sx, float sy, float x, float y){
-		Rect ra06 = new Rect (sw * sx / 100, sh * sy / 100, sw * x / 100, sh * y / 100);
-		ob.pixelInset = ra06;
+		ob.pixelInset = new Rect (sw * sx / 100, sh * sy / 100, sw * x / 100, sh * y / 100);
 	}
 
 	//ob is pressed
