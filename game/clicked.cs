@@ -1,9 +1,11 @@
+using UnityEngine;
+
 [System.Serializable()]
-public partial class clicked : UnityEngine.MonoBehaviour
+public partial class clicked : MonoBehaviour
 {
-	public UnityEngine.GUITexture ui;
-	public UnityEngine.Texture a;
-	public UnityEngine.Texture released;
+	public GUITexture ui;
+	public Texture pressed;
+	public Texture released;
 
 	public clicked()
 	{
@@ -12,14 +14,14 @@ public partial class clicked : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		// Needs the button held and the cursor over ui.
-		if ((UnityEngine.Input.GetButton("Fire1") && ((UnityEngine.GUIElement)ui).HitTest(UnityEngine.Input.mousePosition)))
+		if (Input.GetButton("Fire1") && ui.HitTest(Input.mousePosition))
 		{
-			this.guiTexture.texture = a;
+			guiTexture.texture = pressed;
 		}
 		// Runs after the press check, so on a release frame the released picture wins.
-		if ((UnityEngine.Input.GetMouseButtonUp(0)))
+		if (Input.GetMouseButtonUp(0))
 		{
-			this.guiTexture.texture = released;
+			guiTexture.texture = released;
 		}
 	}
 

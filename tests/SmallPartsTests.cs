@@ -55,7 +55,7 @@ public class SmallPartsTests
 		Play.Start();
 		var play = Play.Get<starting>("STARTING").play;
 		Engine.Down(play.pixelInset.x + 1, play.pixelInset.y + 1);
-		Assert.Equal("a", play.texture.name);
+		Assert.Equal("pressed", play.texture.name);
 		Engine.Up();
 		Assert.Equal("released", play.texture.name);
 	}
