@@ -58,15 +58,15 @@ public class game : MonoBehaviour
   private float sw = Screen.width;
   private float sh = Screen.height;
   private bool floating = false;
-  private bool tf = false;
+  private bool success = false;
   private string buttonInf;
   private bool ready = false, pressed = false, buttondelay = false;
   private float buttontimeflow =0;
   private float bufferdeltatime;
   private float nx = 0;
   private float ny = 0;
-  private float diameter = 0;
-  private float ob = 0;
+  private float radius = 0;
+  private float distance = 0;
   private float inputboundary = 0;
   private float rad=0;
   private float deg;
@@ -99,8 +99,6 @@ public class game : MonoBehaviour
     playerposition = 0;
     playerdirection = 2;
     playeracc = 0;
-    datapipe.playerx = 12;
-    // The second assignment overwrites the first, so playerx always ends up 19.
     datapipe.playerx = 19;
     bulletCount = 0;
     guiactive = false;
@@ -109,13 +107,13 @@ public class game : MonoBehaviour
     centery = 0;
     nx = 0;
     ny = 0;
-    diameter = 0;
-    ob = 0;
+    radius = 0;
+    distance = 0;
     inputboundary = 0;
     rad = 0;
     // Starting at -1 keeps the release check from throwing before any drag has computed an angle.
     deg = -1;
-    tf = false;
+    success = false;
     ready = false;
     fullchargeindex = 0;
     guistyle.padding.right = (int)(sw*1f/100);
@@ -181,15 +179,15 @@ public class game : MonoBehaviour
     if (Input.GetMouseButtonUp(0)==true) {           
       if (loaded == true && ready == true) {
       	 ready = false;
-           // Only a release outside the dead circle (ob at least diameter) with an angle strictly
+           // Only a release outside the dead circle (distance >= radius) with an angle strictly
            // between 0 and 180 degrees throws; anything else just unloads.
-           if (diameter > ob || deg <= 0 || deg >= 180)  {
+           if (radius > distance || deg <= 0 || deg >= 180)  {
              loaded = false;
              } else {
-           		 // Force grows with drag distance over ob and with power/8, normalised by screen
+           		 // Force scales with radius over distance and with power/8, normalised by screen
            		 // size. Example: at full power (8) the factor is 1, at the minimum 3 it is 0.375.
-           		 datapipe.powerx = nx * diameter / ob / 75 * (power / 8f) / sw*250;
-           	  	 datapipe.powery = ny * diameter / ob / 75 *(power / 8f) / sh*250;
+           		 datapipe.powerx = nx * radius / distance / 75 * (power / 8f) / sw*250;
+           	  	 datapipe.powery = ny * radius / distance / 75 *(power / 8f) / sh*250;
              	 bulletCount++;   
            		 GameObject.FindWithTag("Player").SendMessage("ThrowJelly");  
           }
@@ -210,7 +208,7 @@ public class game : MonoBehaviour
 	    extraenermy = 0;
 		datapipe.enemyenable = true;
 		if(datapipe.nowstage == 1) {
-		  for (int i=0; i<4; i++) {
+		  for (int i=0; i<datapipe.BUBBLE_NUM; i++) {
 		     datapipe.bubblemap[i,2] = 0;
 		  }
 		}
@@ -272,24 +270,24 @@ public class game : MonoBehaviour
     // Aiming only runs with no thrown bullet in flight (bulletCount 0) and no pending button, so a
     // second throw cannot be charged mid-flight.
     if (buttonInf == string.Empty && pressed == true && bulletCount==0 && guiactive) {      
-      // diameter is half the diagonal of the outlx by outly box, the radius of the dead circle
-      // around the player.
-      diameter = Mathf.Sqrt(Mathf.Pow(outlx/2, 2) + Mathf.Pow(outly/2, 2)); 
-      ob = Mathf.Sqrt(Mathf.Pow(nx-centerx,2) + Mathf.Pow(ny-centery,2));
+      // The dead circle around the player: its radius is half the diagonal of the outlx by outly
+      // box.
+      radius = Mathf.Sqrt(Mathf.Pow(outlx/2, 2) + Mathf.Pow(outly/2, 2)); 
+      distance = Mathf.Sqrt(Mathf.Pow(nx-centerx,2) + Mathf.Pow(ny-centery,2));
       inputboundary = Mathf.Sqrt(Mathf.Pow(nx,2) + Mathf.Pow(ny,2));
       // Atan2(x, y) swaps the usual order, so deg is measured from straight up toward the right.
       rad = Mathf.Atan2(nx, ny);
       deg = 57.29578f*rad;
 	  // Power scales with distance from the screen origin, not from the player. Example: a point
-	  // at 2x diameter gives (int)(6) = 6; values are capped at 8.
-	  power = (int)(inputboundary*3/diameter);
+	  // at 2x radius gives (int)(6) = 6; values are capped at 8.
+	  power = (int)(inputboundary*3/radius);
       if (power >= 8) {
        	power = 8;
       }
 	  postimeflow = 0;
 
       // The same test as on release: inside the dead circle or outside 0 < deg < 180 unloads.
-      if (diameter > ob || deg <= 0 || deg >= 180) {
+      if (radius > distance || deg <= 0 || deg >= 180) {
           power = 3;
           loaded = false;
 		  audio.Stop();
@@ -365,18 +363,18 @@ public class game : MonoBehaviour
 		// remaining counts as a loss. The ending waits 0.5 s of accumulated time before acting.
 		if (datapipe.totalEnermy < 0 && datapipe.totalBullet >= 0) {
   		  endingtimeflow+=bufferdeltatime;
-  	      tf = true;
+  	      success = true;
   		} else if (datapipe.totalEnermy >= 0 && datapipe.totalBullet <= 0) {   
           endingtimeflow+=bufferdeltatime;
-  	      tf = false;
+  	      success = false;
   		} else
-	      tf = false;
+	      success = false;
 	}
 	
     if (disable.active == false && endingtimeflow >= 0.5f) {
       GameObject.FindWithTag("SOUND" + (datapipe.nowstage+1)).SendMessage("Stop");
 
-  	  if (tf == true) {
+  	  if (success == true) {
          endingtimeflow = 0;      
          guiactive = false;
          disable.active = true;  
@@ -408,7 +406,7 @@ public class game : MonoBehaviour
          GameObject.FindWithTag("STAGE").SendMessage("showGrades");
          extraenermy = 0;
 
-  	  } else if (tf == false) {
+  	  } else if (success == false) {
   	    endingtimeflow = 0;        
        
          // A loss is only declared once the last shot has landed (bulletCount back to 0), not
@@ -597,11 +595,11 @@ public class game : MonoBehaviour
             arrowIndex = new int[6]{1,0,0,0,0,0};
             break;        
         }
-        if (deg > 0 && deg < 180 && ob > diameter) {
+        if (deg > 0 && deg < 180 && distance > radius) {
           // The six segments are spaced along the ray from the origin toward the touch at equal
-          // fractions of diameter over six; the y values are flipped because GUI coordinates run
+          // fractions of radius over six; the y values are flipped because GUI coordinates run
           // top-down.
-          float ratio = diameter / (inputboundary*6);
+          float ratio = radius / (inputboundary*6);
           GUI.DrawTexture(new Rect(nx*0*ratio-centerx, sh-ny*0*ratio-centery-sh*0.1f, sw * 5/100, sh * 7.5f/100), controllerbodytex[0+arrowIndex[0]]);
           GUI.DrawTexture(new Rect(nx*1*ratio-centerx, sh-ny*1*ratio-centery-sh*0.1f, sw * 5/100, sh * 7.5f/100), controllerbodytex[2+arrowIndex[1]]);
           GUI.DrawTexture(new Rect(nx*2*ratio-centerx, sh-ny*2*ratio-centery-sh*0.1f, sw * 5/100, sh * 7.5f/100), controllerbodytex[4+arrowIndex[2]]);
@@ -609,9 +607,9 @@ public class game : MonoBehaviour
           GUI.DrawTexture(new Rect(nx*4*ratio-centerx, sh-ny*4*ratio-centery-sh*0.1f, sw * 5/100, sh * 7.5f/100), controllerbodytex[8+arrowIndex[4]]);
           // The arrow frame is chosen per 10-degree band, two textures each (dim and lit).
           // Example: 47 degrees gives band 4, frames 8 and 9.
-          GUI.DrawTexture(new Rect(nx*5.5f*ratio-centerx-sw*0.02f, sh-ny*5.5f*ratio-centery-sh*0.13f, sw * 8/100, sh * 12f/100), controllerarrowtex[(((int)(deg/10)))*2+arrowIndex[5]]);
+          GUI.DrawTexture(new Rect(nx*5.5f*ratio-centerx-sw*0.02f, sh-ny*5.5f*ratio-centery-sh*0.13f, sw * 8/100, sh * 12f/100), controllerarrowtex[(int)(deg/10)*2+arrowIndex[5]]);
           if (power >= 8) {
-            GUI.DrawTexture(new Rect(nx*5.5f*diameter/(ob*6)-centerx-sw*0.035f, sh-ny*5.5f*diameter/(ob*6)-centery-sh*0.15f, sw * 12/100, sh * 16f/100), fullchargetex[fullchargeindex]);
+            GUI.DrawTexture(new Rect(nx*5.5f*radius/(distance*6)-centerx-sw*0.035f, sh-ny*5.5f*radius/(distance*6)-centery-sh*0.15f, sw * 12/100, sh * 16f/100), fullchargetex[fullchargeindex]);
           }
         } else {
         	  audio.Stop();
@@ -640,7 +638,7 @@ public class game : MonoBehaviour
     }
     
      if(datapipe.nowstage == 1) {
-      for (int i=0; i<4; i++) {
+      for (int i=0; i<datapipe.BUBBLE_NUM; i++) {
         datapipe.bubblemap[i, 2] = 0;
       }
     } else if (datapipe.nowstage == 2) {
