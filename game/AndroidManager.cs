@@ -64,7 +64,7 @@ public class AndroidManager : MonoBehaviour {
 	public void WriteLevels(){
 		string levelbuffer = "";
 		for(int i=0; i<datapipe.MAX_STRATA; i++){
-			for(int j=0; j<datapipe.MAX_STAGE/3; j++){
+			for(int j=0; j<datapipe.MAX_STAGE/datapipe.MAX_STRATA; j++){
 				levelbuffer += datapipe.stages[i, j] +",";
 			}
 		}

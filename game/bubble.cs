@@ -12,7 +12,7 @@ public class bubble : MonoBehaviour {
 	private float timeflow;
 	private bool hitted;
 	private bool gettingpixel;
-	private int bubblenumbr;
+	private int bubblenumber;
 	
 	private float sw = Screen.width;
 	private float sh = Screen.height;
@@ -21,12 +21,12 @@ public class bubble : MonoBehaviour {
 	void Start () {
 		texindex = 0; timeflow = 0.0f; hitted = false;
 		gettingpixel = false;
-		// Only the first slot in state 1 is claimed. If none is found, bubblenumbr stays 0.
+		// Only the first slot in state 1 is claimed. If none is found, bubblenumber stays 0.
 		for(int i=0; i<datapipe.BUBBLE_NUM && !gettingpixel; i++){
 			if(datapipe.bubblemap[i, 2]==1){
 				obj.pixelInset = new Rect(datapipe.bubblemap[i, 0] - (sw*0.7f/100f), datapipe.bubblemap[i, 1] - (sh*1f/100f), sw*12f/100f, sh*16f/100f);
 				datapipe.bubblemap[i, 2] = 2;
-				bubblenumbr = i;
+				bubblenumber = i;
 				gettingpixel = true;
 			}
 		}
@@ -39,10 +39,10 @@ public class bubble : MonoBehaviour {
 		} else {
 			obj.active = false;
 		}
-		if(datapipe.bubblemap[bubblenumbr, 2]==3 && !hitted){
+		if(datapipe.bubblemap[bubblenumber, 2]==3 && !hitted){
 			hitted = true;
 		}
-		if(datapipe.bubblemap[bubblenumbr, 2] == 0){
+		if(datapipe.bubblemap[bubblenumber, 2] == 0){
 			Destroy(gameObject);
 		}
 		// Plays the pop animation for five frames at 0.2 seconds each, then frees the slot.
@@ -52,7 +52,7 @@ public class bubble : MonoBehaviour {
 				timeflow = 0.0f;
 				obj.texture = bubbletex[texindex++];
 				if(texindex>=5){
-					datapipe.bubblemap[bubblenumbr, 0] = 0; datapipe.bubblemap[bubblenumbr, 1] = 0; datapipe.bubblemap[bubblenumbr, 2] = 0;
+					datapipe.bubblemap[bubblenumber, 0] = 0; datapipe.bubblemap[bubblenumber, 1] = 0; datapipe.bubblemap[bubblenumber, 2] = 0;
 					Destroy(gameObject);
 				}
 			}

@@ -165,7 +165,7 @@ public class datapipe : MonoBehaviour {
 	/// Returns the slot taken, in state 1 for a bubble to claim, or -1 when all four are in use.
 	/// </summary>
 	public static int AddBubbleInset(float xx, float yy){
-		for(int i=0; i<4; i++){
+		for(int i=0; i<BUBBLE_NUM; i++){
 			if(bubblemap[i, 2] == 0){
 				bubblemap[i, 0] = xx;
 				bubblemap[i, 1] = yy;

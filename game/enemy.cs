@@ -383,7 +383,7 @@ public class enemy : MonoBehaviour {
 						{
 							int a = randomX+positionmap[i];
 							int b = randomY+positionmap[i+1];
-							if(a>=0&&a<5&&b>=0&&b<5&&(datapipe.enermymap[a,b] >0&&datapipe.enermymap[a,b] <=5))
+							if(a>=0&&a<datapipe.MAP_SIZE&&b>=0&&b<datapipe.MAP_SIZE&&(datapipe.enermymap[a,b] >0&&datapipe.enermymap[a,b] <=5))
 							{
 								GameObject.FindWithTag("ENEMY"+datapipe.enermymap[a,b]).SendMessage("Explosion");
 							}

@@ -8,7 +8,7 @@ public class modelenemy : MonoBehaviour
 {
     public static string state; //Enemy Infomation : live, frus, die, idle
     public GameObject particle;
-    public Material m;
+    public Material material;
     public int enemytype; //Enemy Type
     private bool animated;
     public Texture[] frustex;
@@ -33,12 +33,12 @@ public class modelenemy : MonoBehaviour
                 // Clip name is built from enemytype, e.g. enemytype 2 plays "E2Frus"; a clip with
                 // that name must exist on the object.
                 animation.Play("E" + enemytype + "Frus");
-                m.mainTexture = frustex[0];
+                material.mainTexture = frustex[0];
             }
             else if (timeflow >= 2)
             {
                 animated = true;
-                m.mainTexture = frustex[1];
+                material.mainTexture = frustex[1];
             }
         }
         else
@@ -47,7 +47,7 @@ public class modelenemy : MonoBehaviour
             // resets each time to space them.
             if ((timeflow > 0.2f) && (explosion <= 2))
             {
-                m.mainTexture = frustex[2];
+                material.mainTexture = frustex[2];
                 Instantiate(particle);
                 timeflow = 0;
                 explosion += 1;

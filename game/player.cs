@@ -91,7 +91,7 @@ public class player : MonoBehaviour
                         datapipe.arround = true;
                         Instantiate(bullet); //make bullet come out
 
-                        for (int i = 0; i < 4; i++)
+                        for (int i = 0; i < datapipe.BUBBLE_NUM; i++)
                         {
                             datapipe.rurudamaged[i] = false;
                         }
