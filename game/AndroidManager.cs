@@ -93,6 +93,6 @@ public class AndroidManager : MonoBehaviour {
 	}
 	
 	void OnGUI(){
-		GUI.Label(new Rect(0,0,20,20), characterChecker.ToString());
+		GUI.Label(new Rect(0,0,20,20), characterChecker);
 	}
 }

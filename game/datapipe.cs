@@ -148,9 +148,8 @@ public class datapipe : MonoBehaviour {
 				enermymap[i,j] = 0;
 			}
 		}
-		// Marks every split-bullet row as free; the loop relies on MAX_STRATA being 3, the row
-		// count of cbp.
-		for(int i=0; i<MAX_STRATA; i++){
+		// Marks every split-bullet row as free.
+		for(int i=0; i<3; i++){
 			for(int j=0; j<3; j++){
 				cbp[i, j] = -1;
 			}
